@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class ZGUI
+{
+	public static void ScaleDraw()
+	{
+	}
+
+	/// <summary>
+	/// The rect is ignored; only the global scale from GameManager is applied.
+	/// </summary>
+	public static void ScaleDraw(Rect inRect)
+	{
+		ScaleDraw(GameManager.Scale);
+	}
+	
+	public static void ScaleDraw(float inSize)
+	{
+		// Scales about the top-left corner, so content drawn at the origin stays put.
+		GUIUtility.ScaleAroundPivot(new Vector2(inSize, inSize), new Vector2(0, 0));
+	}
+
+    public static void ScaleDrawCenter(float inSize)
+    {
+        GUIUtility.ScaleAroundPivot(new Vector2(inSize, inSize), new Vector2(Screen.width / 2, Screen.height / 2));
+    }
+
+}
