@@ -29,7 +29,7 @@ public class CoreStuff : MonoBehaviour {
     /// True only after startup, on a level other than the ones listed. The title level counts only
     /// while the tutorial is running.
     /// </summary>
-    public bool PlayerInGame { get { return GameReady && ((GameManager.LoadedLevel != "Title" || (GameManager.LoadedLevel == "Title" && Stats.bTutorial)) && (GameManager.LoadedLevel != "GameIntializer" && GameManager.LoadedLevel != "Fuck") && (GameManager.LoadedLevel != "CloudConflict")); } }
+    public bool PlayerInGame { get { return GameReady && ((GameManager.LoadedLevel != "Title" || (GameManager.LoadedLevel == "Title" && Stats.bTutorial)) && (GameManager.LoadedLevel != "GameInitializer" && GameManager.LoadedLevel != "Fuck") && (GameManager.LoadedLevel != "CloudConflict")); } }
     public bool InClementsQuest { get { return GameManager.LoadedLevel == "Fuck"; } }
 
     private float GLOBAL_CLOUD_PUSH_INTERVAL = 60f;
@@ -117,6 +117,7 @@ public class CoreStuff : MonoBehaviour {
 
         //So we can finish the PostLoad functions in sequence already in progress        
         yield return StartCoroutine( PostLoad() );
+        IAPManager.Init();
         
         // then perform our cloud sync
         if( Platform.HasCloudSaves() && !Stats.IgnoreCloudSave )
@@ -409,6 +410,11 @@ public class CoreStuff : MonoBehaviour {
             Debug.Log("UNPAUSED");               
             Time.timeScale = previousTimeScale;
         }
+    }
+
+    void OnApplicationPause( bool paused )
+    {
+        if( paused ) OnPushedToBackground(); else OnResumeFromBackground();
     }
 
     public void OnPushedToBackground()

@@ -24,8 +24,19 @@ public class PartyMember
 		incapThisTurn = false;
 	}
 
+	/// <summary>
+	/// Stores (bSaving) or reads this member under the current save slot's keys of its party slot.
+	/// </summary>
 	public void Serialize(int PlayerNum, bool bSaving)
 	{
+		string key = "Player" + PlayerNum;
+		Stats.SerializeString(Stats.Slot(key + "Name"), ref playerName, bSaving);
+		Stats.Serialize(Stats.Slot(key + "Health"), ref health, bSaving);
+		Stats.Serialize(Stats.Slot(key + "Radiation"), ref radiation, bSaving);
+		Stats.Serialize(Stats.Slot(key + "Condition"), ref condition, bSaving);
+		Stats.SerializeString(Stats.Slot(key + "Sickness"), ref sickness, bSaving);
+		Stats.Serialize(Stats.Slot(key + "SicknessTerm"), ref sicknessTerm, bSaving);
+		Stats.Serialize(Stats.Slot(key + "Infected"), ref infected, bSaving);
 	}
 	
 	//changes 0-3 to healthy - dead

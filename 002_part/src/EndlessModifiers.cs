@@ -1,0 +1,38 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// A rule of endless mode that the player can switch on.
+/// </summary>
+[Serializable]
+public class EndlessModifier
+{
+    public string name;
+    public bool bOn;
+}
+
+public class EndlessModifiers : MonoBehaviour
+{
+    private static EndlessModifiers instance;
+    public EndlessModifier[] Modifiers;
+
+    public static EndlessModifiers Instance
+    {
+        get { return instance; }
+    }
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public bool CheckModifierOn(string name)
+    {
+        throw new NotImplementedException();
+    }
+
+    public EndlessModifier FindModifier(string name)
+    {
+        throw new NotImplementedException();
+    }
+}
