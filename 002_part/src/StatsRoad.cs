@@ -157,19 +157,32 @@ public static partial class Stats
         Serialize(Slot("EndlessMusic"), ref EndlessMusic, save);
     }
 
+    /// <summary>
+    /// The new member takes the first empty party slot (slot 0 is the driver).
+    /// </summary>
     public static void NewPlayer(string name)
     {
-        throw new NotImplementedException();
+        int slot = Array.IndexOf(players, null);
+        if (slot >= 0)
+        {
+            players[slot] = new PartyMember { playerName = name };
+        }
     }
 
     public static PartyMember RandomPartyMember()
     {
-        throw new NotImplementedException();
+        PartyMember none = null;
+        return RandomPartyMember(ref none);
     }
 
+    /// <summary>
+    /// A living member other than the one excluded, or null when there is none.
+    /// </summary>
     public static PartyMember RandomPartyMember(ref PartyMember exclude)
     {
-        throw new NotImplementedException();
+        PartyMember excluded = exclude;
+        PartyMember[] living = players.Where(p => p != null && p != excluded && p.condition != eCondition.Dead).ToArray();
+        return living.Length == 0 ? null : living[UnityEngine.Random.Range(0, living.Length)];
     }
 
     public static void SetEndlessDeath()
