@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using UnityEngine;
 using Xunit;
 
@@ -76,6 +77,34 @@ public static class TestGame
         Frames(60);
         Assert.Equal("Title", Application.loadedLevelName);
         return saveFolder;
+    }
+
+    [DllImport("libc.so.6")]
+    static extern int dup(int fd);
+
+    [DllImport("libc.so.6")]
+    static extern int dup2(int fd, int toFd);
+
+    /// <summary>
+    /// What native code (the Google Play library) prints while the action runs.
+    /// </summary>
+    public static string NativeOutput(Action action)
+    {
+        string file = Path.GetTempFileName();
+        int stdout = dup(1);
+        using (FileStream capture = File.OpenWrite(file))
+        {
+            dup2((int)capture.SafeFileHandle.DangerousGetHandle(), 1);
+        }
+        try
+        {
+            action();
+        }
+        finally
+        {
+            dup2(stdout, 1);
+        }
+        return File.ReadAllText(file);
     }
 
     public static void Frames(int count)
