@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// The gamepads' buttons and axes, and the listeners their input goes to.
 /// </summary>
@@ -15,13 +13,40 @@ public static class GamepadUtil
 
     public delegate void AxisDelegate(GamepadAxis axis, float axisValue, string gamepadTypeID, int gamepadIndex);
 
+    private static ButtonDelegate buttonDelegates;
+    private static AxisDelegate axisDelegates;
+
     public static void registerDelegateForAllGamepadButtonAndAxisInput(ButtonDelegate buttonDelegate, AxisDelegate axisDelegate)
     {
-        throw new NotImplementedException();
+        buttonDelegates += buttonDelegate;
+        axisDelegates += axisDelegate;
     }
 
     public static void unregisterDelegateForAllGamepadButtonAndAxisInput(ButtonDelegate buttonDelegate, AxisDelegate axisDelegate)
     {
-        throw new NotImplementedException();
+        buttonDelegates -= buttonDelegate;
+        axisDelegates -= axisDelegate;
+    }
+
+    /// <summary>
+    /// A gamepad's button, from the host: goes to every registered listener.
+    /// </summary>
+    public static void Input(GamepadButton button, GamepadButtonEventType eventType, string gamepadTypeID, int gamepadIndex)
+    {
+        if (buttonDelegates != null)
+        {
+            buttonDelegates(button, eventType, gamepadTypeID, gamepadIndex);
+        }
+    }
+
+    /// <summary>
+    /// A gamepad's axis, from the host: goes to every registered listener.
+    /// </summary>
+    public static void Input(GamepadAxis axis, float axisValue, string gamepadTypeID, int gamepadIndex)
+    {
+        if (axisDelegates != null)
+        {
+            axisDelegates(axis, axisValue, gamepadTypeID, gamepadIndex);
+        }
     }
 }

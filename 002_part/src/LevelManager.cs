@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -20,8 +19,12 @@ public class LevelManager : MonoBehaviour
         instance = this;
     }
 
+    /// <summary>
+    /// Ends the combat: the game goes back to the level the combat was launched from.
+    /// </summary>
     public static void GameOver(bool won)
     {
-        throw new NotImplementedException();
+        // Decide: won or lost it returns alike; a death in it is GameManager's game-over check's.
+        GameManager.Transition(Stats.CurrentCombatTemplate.LaunchedFrom);
     }
 }
