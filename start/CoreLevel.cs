@@ -35,6 +35,7 @@ public static class Levels
         audio.music = Scene.Add<AudioSource>("Music", audio.transform);
         audio.sfx = Scene.Add<AudioSource>("Sfx", audio.transform);
         audio.click = Scene.Add<AudioSource>("Click", audio.transform);
+        gm._options.GetComponent<Options>().am = audio;
 
         CoreStuff coreStuff = Scene.Add<CoreStuff>(core);
         List<GameObject> info = new List<GameObject>();
