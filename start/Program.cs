@@ -50,7 +50,7 @@ public static class Program
         switch (words[0])
         {
             case "send":
-                Find(words[1]).SendMessage(words[2].Split(' ')[0], words[2].Contains(' ') ? words[2].Substring(words[2].IndexOf(' ') + 1) : null);
+                Send(Find(words[1]), words[2].Split(' ')[0], words[2].Contains(' ') ? words[2].Substring(words[2].IndexOf(' ') + 1) : null);
                 return 1;
             case "key":
                 Engine.PressKeys(words.Skip(1).SelectMany(w => w.Split(' ')).Select(k => (KeyCode)Enum.Parse(typeof(KeyCode), k)).ToArray());
@@ -68,6 +68,20 @@ public static class Program
                 return 1;
         }
         throw new ArgumentException("unknown command: " + words[0]);
+    }
+
+    /// <summary>
+    /// A method that buttons call is sent as their press: only while one of them is shown and
+    /// enabled.
+    /// </summary>
+    static void Send(GameObject target, string method, string argument)
+    {
+        UIButton[] buttons = Engine.SceneObjects().Select(o => o.GetComponent<UIButton>()).Where(b => b != null && b.methodToInvoke == method && b.scriptWithMethodToInvoke != null && b.scriptWithMethodToInvoke.gameObject == target).ToArray();
+        if (buttons.Length > 0 && !buttons.Any(b => b.gameObject.activeInHierarchy && b.controlIsEnabled))
+        {
+            throw new ArgumentException(method + ": its button is hidden or disabled");
+        }
+        target.SendMessage(method, argument);
     }
 
     static GameObject Find(string name)

@@ -8,10 +8,8 @@ public class CombatTests
     {
         TestGame.Start();
         Stats.TutorialState = 0;
-        // The car pick screen's next button (its panel is the title level's).
-        GameObject panel = new GameObject("CarPickPanel");
-        panel.SetActive(false);
-        panel.AddComponent<CarPickPanel>().LoadNext();
+        TestGame.Find<BetterPanelManager>("TitlePanelManager").BringIn("CarPickPanel");
+        TestGame.Find<CarPickPanel>().LoadNext();
         TestGame.Frames(30);
         Assert.Equal("Combat", Application.loadedLevelName);
         Assert.Equal(100, Stats.Ammo);

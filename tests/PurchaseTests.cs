@@ -8,7 +8,8 @@ public class PurchaseTests
     {
         TestGame.Start();
         IAPManager.BuyProduct(IAPManager.EProductNames.IAP_Endless);
-        IAPManager.RestorePurchases();
+        TestGame.Find<BetterPanelManager>("TitlePanelManager").BringIn("Extras");
+        TestGame.Find<Extras>().Restore();
         Assert.False(Stats.bOwnsEndlessExpansion);
         Assert.False(Stats.bOwnsFinalCut);
         Assert.False(IAPManager.IsProductPurchased(IAPManager.EProductNames.IAP_Endless));
