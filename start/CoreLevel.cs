@@ -26,7 +26,7 @@ public static class Levels
         gm._mainCamera = Scene.Add<Camera>("MainCamera", gm.transform);
         gm.bleedPrefab = Scene.Object("Bleed", gm.transform);
         gm.transitionPrefab = Scene.Prefab(Scene.Add<Transition>().gameObject);
-        gm.timePopupPrefab = Scene.Prefab(Scene.Add<TimePopup>().gameObject);
+        gm.timePopupPrefab = Scene.Prefab(RoadLevel.TimePopup());
         gm.menuMessagePopupPrefab = Scene.Prefab(RoadLevel.MenuMessagePopup());
         gm.debugDisplay = CombatLevels.DebugDisplay(gm);
         TitleLevel.PersistentPanels(gm);

@@ -1,4 +1,4 @@
-using System;
+using System.Linq;
 using UnityEngine;
 
 public enum eCarSlot { Front, Bottom, Top, Misc }
@@ -23,6 +23,7 @@ public class CarUpgrades : MonoBehaviour
 
     public CarUp GetRandomPart(eCarSlot slot)
     {
-        throw new NotImplementedException();
+        CarUp[] parts = Upgrades.Where(u => u.slot == slot).ToArray();
+        return parts[Random.Range(0, parts.Length)];
     }
 }

@@ -28,11 +28,22 @@ public class EndlessModifiers : MonoBehaviour
 
     public bool CheckModifierOn(string name)
     {
-        throw new NotImplementedException();
+        EndlessModifier modifier = FindModifier(name);
+        return modifier != null && modifier.bOn;
     }
 
+    /// <summary>
+    /// The modifier of that name, or null when there is none.
+    /// </summary>
     public EndlessModifier FindModifier(string name)
     {
-        throw new NotImplementedException();
+        foreach (EndlessModifier modifier in Modifiers)
+        {
+            if (modifier.name == name)
+            {
+                return modifier;
+            }
+        }
+        return null;
     }
 }

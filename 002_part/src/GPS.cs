@@ -486,6 +486,10 @@ public class GPS : MonoBehaviour {
                     // duration.
                     if (GameManager.GameTime >= TimeGoal || _skipMove) 
                     {
+                        // calculate results of driving
+                        CalculateChanges();
+                        _skipMove = false;
+
                         if (_pendingEvent != null || _displayText.Count > 0) 
                         {
                             moveState = eMoveState.Message;
@@ -495,10 +499,6 @@ public class GPS : MonoBehaviour {
                             _lastMove = GameManager.GameTime;
                             moveState = eMoveState.Delay;
                         }
-
-                        // calculate results of driving
-                        CalculateChanges();
-                        _skipMove = false;
 
                         // update living/dead display
                         if (roadPanel != null) {

@@ -1,9 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// A message over the road menu; on close GPS goes on.
+/// A message on the road or over its menu; on close GPS goes on.
 /// </summary>
 public class RoadPopup : MonoBehaviour
 {
     public SpriteText messageText;
+
+    public void Close()
+    {
+        GameManager.bMenuMessagePopup = false;
+        GPS.Instance.PopUpClosed();
+        Destroy(gameObject);
+    }
 }

@@ -7,4 +7,16 @@ public class RoadPopupPrompt : MonoBehaviour
 {
     public SpriteText message;
     public eEvent eventType;
+
+    public void Yes()
+    {
+        GameManager.Transition(eventType == eEvent.Tombstone ? "Tombstone" : "PointOfInterest");
+        Destroy(gameObject);
+    }
+
+    public void No()
+    {
+        GPS.Instance.PopUpClosed();
+        Destroy(gameObject);
+    }
 }

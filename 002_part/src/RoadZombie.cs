@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -6,8 +5,11 @@ using UnityEngine;
 /// </summary>
 public class RoadZombie : MonoBehaviour
 {
+    public bool bDead;
+
     public void KillZombie()
     {
-        throw new NotImplementedException();
+        bDead = true;
+        GetComponent<PackedSprite>().PlayAnim("Dead");
     }
 }

@@ -20,6 +20,7 @@ namespace UnityEngine
         static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static int building;
         static string pendingLevel;
+        static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 
         public static int FrameCount { get; private set; }
 
@@ -140,6 +141,7 @@ namespace UnityEngine
             if (Time.timeScale > 0)
             {
                 Call("FixedUpdate");
+                Triggers();
             }
             Call("Update");
             foreach (Coroutine co in coroutines.ToList())
@@ -179,6 +181,33 @@ namespace UnityEngine
                 if (b.started && IsLive(b))
                 {
                     Invoke(b, message, null);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The physics step: when two colliders' boxes come to overlap, each object's scripts get
+        /// OnTriggerEnter with the other collider.
+        /// </summary>
+        static void Triggers()
+        {
+            List<Collider> colliders = SceneObjects().Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).ToList();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider a = colliders[i], b = colliders[j];
+                    Vector3 d = a.transform.position - b.transform.position;
+                    Tuple<Collider, Collider> pair = Tuple.Create(a, b);
+                    if (Mathf.Abs(d.x) * 2 >= a.size.x + b.size.x || Mathf.Abs(d.y) * 2 >= a.size.y + b.size.y)
+                    {
+                        touching.Remove(pair);
+                    }
+                    else if (touching.Add(pair))
+                    {
+                        a.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(m => Invoke(m, "OnTriggerEnter", b));
+                        b.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(m => Invoke(m, "OnTriggerEnter", a));
+                    }
                 }
             }
         }

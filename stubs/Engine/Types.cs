@@ -393,8 +393,12 @@ namespace UnityEngine
         public static bool pause;
     }
 
+    /// <summary>
+    /// A trigger box around its object's position (the stand-in's one shape), of the size given.
+    /// </summary>
     public class Collider : Component
     {
+        public Vector3 size = Vector3.one;
     }
 
     public class RenderTexture : Object
