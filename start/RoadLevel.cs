@@ -9,10 +9,10 @@ public static class RoadLevel
 {
     // The map: from the start (id 0) one route to Safe Haven (id 20); Rust Creek also leads by
     // way of Old Quarry (id 21), a stop that only the map choice takes.
-    static readonly string[] Names = { "Washington DC", "Rust Creek", "Miller's Ford", "Raider Pass", "Glow Fields", "Ashburg", "Dead Oak", "Cinder Flats", "Port Hollow", "Bone Ridge", "Gray Lake", "Ironton", "Broken Bridge", "Dust Bowl", "Red Rock", "Vulture Gap", "Crater Basin", "Last Stand", "Salt Plains", "Windy Pass", "Safe Haven", "Old Quarry" };
+    static readonly string[] Names = { "Washington DC", "Rust Creek", "Raider Pass", "Miller's Ford", "Glow Fields", "Ashburg", "Dead Oak", "Cinder Flats", "Port Hollow", "Bone Ridge", "Gray Lake", "Ironton", "Broken Bridge", "Dust Bowl", "Red Rock", "Vulture Gap", "Crater Basin", "Last Stand", "Salt Plains", "Windy Pass", "Safe Haven", "Old Quarry" };
     static readonly int[] Cities = { 0, 1, 5, 8, 11, 14, 17, 20 };
-    static readonly int[] Fordings = { 2, 12 };
-    static readonly int[] Chases = { 3, 15 };
+    static readonly int[] Fordings = { 3, 12 };
+    static readonly int[] Chases = { 2, 15 };
     static readonly int[] Radiated = { 4, 16 };
 
     public static void Register()
@@ -107,8 +107,9 @@ public static class RoadLevel
     }
 
     /// <summary>
-    /// Each stop leads to the next (Rust Creek also to Old Quarry, which leads to Raider Pass):
-    /// 40 miles to the first, 260 to the last, 320 by way of the quarry, 300 otherwise.
+    /// Each stop leads to the next (Rust Creek also to Old Quarry, which leads to Miller's Ford):
+    /// 40 miles to the first, 200 to the second, 360 to the last, 320 by way of the quarry, 300
+    /// otherwise.
     /// </summary>
     static Landmark Landmark(int id, TravelChoicePanel travel)
     {
@@ -119,7 +120,7 @@ public static class RoadLevel
         {
             Name = Names[id],
             landmarkID = (eLandmark)id,
-            destinations = next.Select(n => new LandmarkDestination { landmarkID = (eLandmark)n, distance = id == 0 ? 40 : id == 19 ? 260 : id == 1 && n == 21 ? 320 : 300 }).ToArray(),
+            destinations = next.Select(n => new LandmarkDestination { landmarkID = (eLandmark)n, distance = id == 0 ? 40 : id == 19 ? 360 : id == 1 ? (n == 21 ? 320 : 200) : 300 }).ToArray(),
             bCity = Cities.Contains(id),
             bFording = Fordings.Contains(id),
             bChased = Chases.Contains(id),

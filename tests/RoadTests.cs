@@ -76,12 +76,12 @@ public class RoadTests
 
         Journey.Drive(shown => Stats.Time == 9);
         Assert.Equal(GPS.Instance.MoveSpeed, Stats.TotalDistance);
-        Assert.Equal(2.75f, Stats.Fuel);
+        Assert.Equal(3.75f, Stats.Fuel);
         Assert.Equal(290, Stats.Food);
         Assert.True(TestGame.Find<RoadZombie>().bDead);
-        Assert.Equal("9:00  " + Stats.TotalDistance + " miles  Fuel 2.75  Food 290  Car 99%", TestGame.Find<SpriteText>("SuppliesText").Text);
+        Assert.Equal("9:00  " + Stats.TotalDistance + " miles  Fuel 3.75  Food 290  Car 99%", TestGame.Find<SpriteText>("SuppliesText").Text);
 
-        List<string> shown = Journey.Drive(s => s.Contains("300 miles to miller's ford"));
+        List<string> shown = Journey.Drive(s => s.Contains("200 miles to raider pass"));
         Assert.Contains("Welcome to Rust Creek.", shown);
         Assert.Equal(40, Stats.TotalDistance);
         Assert.Equal(new[] { 0, 1 }, Stats.VisitedLandmarks);

@@ -26,7 +26,7 @@ public class TravelTests
     [Fact]
     public void TheMapChoiceKeepsItsOffersAndEmbarksOnTheStopPicked()
     {
-        // The party has just arrived at Rust Creek, which leads to Miller's Ford and Old Quarry.
+        // The party has just arrived at Rust Creek, which leads to Raider Pass and Old Quarry.
         string folder = Journey.Folder("VisitedLandmarks0", "0", "CurrentDestination0", "1", "TotalDistance0", "40", "StretchDistance0", "40", "LocationState0", "1");
         TestGame.Start(folder);
         BuyExpansions();
@@ -34,7 +34,7 @@ public class TravelTests
         Journey.Drive(shown => shown.Contains("Welcome to Rust Creek."));
         TestGame.Frames(30);
         Assert.True(GameObject.Find("Location2") && GameObject.Find("Location21") && !GameObject.Find("Location3"));
-        Assert.Equal("Miller's Ford", Text("NameText"));
+        Assert.Equal("Raider Pass", Text("NameText"));
         string offers = SaveSystem.GetString("TravelUpgrades0");
         Assert.Equal(4, offers.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Length);
 
@@ -85,7 +85,7 @@ public class TravelTests
     public void TheMercenariesTakeTheirFeeAtAFording(string money, bool agree, int left, eHordeApproach approach)
     {
         // The party has reached Miller's Ford; leaving it means crossing.
-        Journey.Road("Money0", money, "VisitedLandmarks0", "0,1", "CurrentDestination0", "2", "TotalDistance0", "340", "StretchDistance0", "300", "LocationState0", "1");
+        Journey.Road("Money0", money, "VisitedLandmarks0", "0,1,2", "CurrentDestination0", "3", "TotalDistance0", "540", "StretchDistance0", "300", "LocationState0", "1");
         Journey.Drive(shown => Application.loadedLevelName == "Fording");
         TestGame.Frames(1);
         Assert.Equal(agree, TestGame.Find<UIButton>("Agree").controlIsEnabled);
@@ -117,8 +117,8 @@ public class TravelTests
     }
 
     [Theory]
-    [InlineData(340, "0,1", 2, 300)]
-    [InlineData(400, "0,1,2", 3, 60)]
+    [InlineData(240, "0,1", 2, 200)]
+    [InlineData(400, "0,1,2", 3, 160)]
     public void AnOldSaveIsPlacedOnTheBasicRoute(int miles, string visited, int destination, int stretch)
     {
         TestGame.Start(Journey.Folder("TotalDistance0", miles.ToString()));
