@@ -102,4 +102,22 @@ public class DebugTests
         TestGame.Frames(30);
         Assert.Equal("Title", Application.loadedLevelName);
     }
+
+    [Fact]
+    public void TheStageKeysAndTravelButtonsPutTheCarJustOutsideAStage()
+    {
+        Journey.Road();
+        Debug.isDebugBuild = true;
+        Press(KeyCode.Alpha3);
+        Assert.Equal(new[] { 6 }, Stats.VisitedLandmarks);
+        Assert.Equal(7, (int)Stats.CurrentDestination.landmarkID);
+        Assert.Equal(1710, Stats.TotalDistance);
+        Assert.Equal(30, GPS.Instance.DistanceToLandmark());
+
+        Press(KeyCode.Y);
+        Send("Travel9");
+        Assert.Equal(20, (int)Stats.CurrentDestination.landmarkID);
+        Assert.Equal(5660, Stats.TotalDistance);
+        Assert.Equal(30, GPS.Instance.DistanceToLandmark());
+    }
 }
