@@ -107,6 +107,16 @@ public static class TestGame
         return File.ReadAllText(file);
     }
 
+    /// <summary>
+    /// The store stand-in answers paid for the product, as only a test may make it.
+    /// </summary>
+    public static void Buy(IAPManager.EProductNames product)
+    {
+        AppStore.AnswerPaid(true);
+        IAPManager.BuyProduct(product);
+        AppStore.AnswerPaid(false);
+    }
+
     public static void Frames(int count)
     {
         for (int i = 0; i < count; i++)

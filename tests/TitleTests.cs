@@ -155,7 +155,7 @@ public class TitleTests
         TestGame.Start();
         if (owned)
         {
-            Stats.AwardPurchase(IAPManager.EProductNames.IAP_Endless);
+            TestGame.Buy(IAPManager.EProductNames.IAP_Endless);
         }
         Press("PanelButton_Extras");
         Assert.Equal(owned, TestGame.Find<UIButton>("Skull").controlIsEnabled);
@@ -344,7 +344,7 @@ public class TitleTests
         TestGame.Start();
         if (finalCut)
         {
-            Stats.AwardPurchase(IAPManager.EProductNames.IAP_FinalCut);
+            TestGame.Buy(IAPManager.EProductNames.IAP_FinalCut);
         }
         ControllerProfiles.getInstance().ControllerType = control;
         Stats.StickMode = stick;
@@ -373,7 +373,7 @@ public class TitleTests
         help.ReturnInfo();
         Assert.True(Shown("ResourcesMenu"));
 
-        Stats.AwardPurchase(IAPManager.EProductNames.IAP_Endless);
+        TestGame.Buy(IAPManager.EProductNames.IAP_Endless);
         help.Help();
         Assert.True(Shown("Coop"));
         help.Health();

@@ -7,14 +7,10 @@ using Xunit;
 
 public class TravelTests
 {
-    /// <summary>
-    /// The store stand-in answers paid for the expansions, as only a test may make it.
-    /// </summary>
     static void BuyExpansions()
     {
-        AppStore.AnswerPaid(true);
-        IAPManager.BuyProduct(IAPManager.EProductNames.IAP_Endless);
-        IAPManager.BuyProduct(IAPManager.EProductNames.IAP_FinalCut);
+        TestGame.Buy(IAPManager.EProductNames.IAP_Endless);
+        TestGame.Buy(IAPManager.EProductNames.IAP_FinalCut);
         Assert.True(Stats.bOwnsFinalCut && Stats.bOwnsEndlessExpansion);
     }
 
