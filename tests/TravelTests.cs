@@ -47,7 +47,7 @@ public class TravelTests
         Journey.Press("Embark");
         Assert.Equal(21, (int)Stats.CurrentDestination.landmarkID);
         Assert.Equal(new[] { 0, 1 }, Stats.VisitedLandmarks);
-        Assert.Equal(tech, Market.Upgrade);
+        Assert.Equal(tech, SaveSystem.GetString("MarketUpgrade0"));
         Assert.Equal(string.Empty, SaveSystem.GetString("TravelUpgrades0"));
         Journey.Drive(shown => shown.Contains("320 miles to old quarry"));
     }
@@ -70,7 +70,7 @@ public class TravelTests
         Journey.Press("EndlessRoute2");
         Assert.Equal(name, Stats.EndlessLocationName);
         Assert.StartsWith(Stats.EndlessDistanceToLandmark + " miles\n" + (Stats.EndlessCity ? "City" : "Small Town"), info);
-        Assert.Contains("supplies and\n" + Market.Upgrade, info);
+        Assert.Contains("supplies and\n" + SaveSystem.GetString("MarketUpgrade0"), info);
         Assert.Equal(string.Empty, SaveSystem.GetString("TravelEndless0"));
         Journey.Drive(shown => shown.Contains(Stats.EndlessDistanceToLandmark + " miles to " + name));
     }

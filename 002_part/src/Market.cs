@@ -6,10 +6,10 @@ using UnityEngine;
 /// </summary>
 public static class Market
 {
-    public static string Upgrade = string.Empty;
+    static string Upgrade = string.Empty;
     // Food, fuel, medkits and ammo for sale.
-    public static int[] Supplies = new int[4];
-    public static string[] Jobs = { string.Empty, string.Empty };
+    static int[] Supplies = new int[4];
+    static string[] Jobs = { string.Empty, string.Empty };
 
     static readonly string[] JobList = { "Escort a trader", "Clear out a nest", "Deliver medicine", "Find a lost dog" };
 
