@@ -25,9 +25,9 @@ public static class Levels
         GameManager gm = Scene.Add<GameManager>(core);
         gm._mainCamera = Scene.Add<Camera>("MainCamera", gm.transform);
         gm.bleedPrefab = Scene.Object("Bleed", gm.transform);
-        gm.transitionPrefab = Scene.Prefab(Scene.Add<Transition>().gameObject);
-        gm.timePopupPrefab = Scene.Prefab(RoadLevel.TimePopup());
-        gm.menuMessagePopupPrefab = Scene.Prefab(RoadLevel.MenuMessagePopup());
+        gm.transitionPrefab = Engine.Prefab(Scene.Add<Transition>().gameObject);
+        gm.timePopupPrefab = Engine.Prefab(RoadLevel.TimePopup());
+        gm.menuMessagePopupPrefab = Engine.Prefab(RoadLevel.MenuMessagePopup());
         gm.debugDisplay = CombatLevels.DebugDisplay(gm);
         TitleLevel.PersistentPanels(gm);
 
@@ -54,7 +54,7 @@ public static class Levels
         info.Add(Scene.Add<ControllerProfiles>().gameObject);
         info.Add(CombatLevels.EpitaphsPrefab());
         info.AddRange(RoadLevel.InfoPrefabs());
-        info.ForEach(go => Scene.Prefab(go));
+        info.ForEach(go => Engine.Prefab(go));
         coreStuff.infoObjects = info.ToArray();
         Scene.Add<GameInitializer>();
     }

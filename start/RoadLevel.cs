@@ -26,8 +26,8 @@ public static class RoadLevel
         Transform root = Scene.Object("RoadRoot").transform;
         GPS gps = Scene.Add<GPS>(root);
         gps.roadTracks = new List<AudioClip>(new AudioClip[8]);
-        gps.popUpPrefab = Scene.Prefab(MenuMessagePopup());
-        gps.popUpPromptPrefab = Scene.Prefab(PopupPrompt());
+        gps.popUpPrefab = Engine.Prefab(MenuMessagePopup());
+        gps.popUpPromptPrefab = Engine.Prefab(PopupPrompt());
         gps.cityPanel = Scene.Add<CityPanel>(root);
         Scene.Add<PauseOnRoad>(root);
 
@@ -53,7 +53,6 @@ public static class RoadLevel
         GameObject party = Scene.Object("PartyPanel", gps.menuPanel.transform);
         Scene.Button("Continue", party.transform, gps.roadPanel, "CloseMenu", "Continue");
         GameObject map = Scene.Object("MapPanel", gps.menuPanel.transform, false);
-        Scene.Text("MapText", map.transform, "The map");
 
         TravelChoicePanel travel = TravelPanel(gps, party, map);
         gps.travelPanel = travel.gameObject;
@@ -85,7 +84,9 @@ public static class RoadLevel
         travel._mapPanel = map;
         travel.backdrop = gps.backdrop;
         travel.road = gps.road;
-        travel.PixelLinePrefab = Scene.Prefab(Scene.Add<PixelLine>().gameObject);
+        travel.PixelLinePrefab = Engine.Prefab(Scene.Add<PixelLine>().gameObject);
+        // A scene's list field is loaded empty, never null.
+        travel.lines = new List<PixelLine>();
 
         travel.Campaign = Scene.Object("Campaign", travel.transform);
         travel.mapSprite = Scene.Object("MapSprite", travel.Campaign.transform);
@@ -136,12 +137,10 @@ public static class RoadLevel
         FordingState state = Scene.Add<FordingState>();
         BetterPanelManager manager = Scene.Add<BetterPanelManager>("FordingPanelManager");
         MercPanel merc = Scene.Add<MercPanel>(manager.transform);
-        Scene.Text("MercText", merc.transform, "Mercenaries offer to hold off the horde for a fifth of your money.");
         merc.agreeButton = Scene.Button("Agree", merc.transform, merc, "Agree", "Agree");
         merc.fordingState = state;
         merc.fordingPanelManager = manager;
         merc.drivingPanel = Scene.Object("DrivingPanel", manager.transform, false);
-        Scene.Text("DrivingText", merc.drivingPanel.transform, "Drive through the horde.");
     }
 
     /// <summary>

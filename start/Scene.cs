@@ -51,12 +51,4 @@ public static class Scene
     {
         return Button<UIButton>(name, parent, target, method, text);
     }
-
-    /// <summary>
-    /// An asset the scripts instantiate: it stays out of the scene.
-    /// </summary>
-    public static GameObject Prefab(GameObject go)
-    {
-        return Engine.Prefab(go);
-    }
 }

@@ -40,7 +40,6 @@ public static class TitleLevel
         difficulty.skinPanel = coop.skinPanel = skin.gameObject;
         Buttons(difficulty.transform, difficulty, "Easy", "Normal", "Difficult", "Suicide");
         PanelButton(difficulty.transform, "Back", title);
-        coop.text = Scene.Text("Text", coop.transform, "A second player joins with a second controller.");
         Buttons(coop.transform, coop, "LoadNext");
         PanelButton(skin.transform, "OK", carPick.GetComponent<UIPanel>());
         PanelButton(skin.transform, "Back", difficulty.GetComponent<UIPanel>());
@@ -60,7 +59,6 @@ public static class TitleLevel
         carPick.lockedObj = Scene.Object("Locked", c);
         carPick.lockedText = Scene.Text("LockedText", carPick.lockedObj.transform);
         PanelButton(c, "Back", skin);
-        Scene.Text("CarHelp", carHelp.transform, "Speed, durability and reliability differ by car; each car has its own bonus.");
         PanelButton(carHelp.transform, "Back", carPick.GetComponent<UIPanel>());
 
         Transform e = extras.transform;
@@ -140,7 +138,7 @@ public static class TitleLevel
         options.filter1 = Scene.Add<OLDTVScreen>(options.ThreeDeeWorld.transform);
         options.filter2 = Scene.Add<OLDTVTube>(options.ThreeDeeWorld.transform);
         options.renderTexture = new RenderTexture();
-        options.roomPrefab = Scene.Prefab(Scene.Object("Room"));
+        options.roomPrefab = Engine.Prefab(Scene.Object("Room"));
         gm._options = options.gameObject;
 
         ControlsScreen controls = Scene.Add<ControlsScreen>(g, false);

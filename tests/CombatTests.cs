@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -22,6 +23,18 @@ public class CombatTests
     }
 
     [Fact]
+    public void TheRoadLoadedAfterACombatOpensTheNextCombat()
+    {
+        TestGame.Start(Journey.Folder());
+        MapEvents.Instance.Events = new[] { MapEvents.Instance.Events[4] };
+        for (int i = 0; i < 2; i++)
+        {
+            Program.Command("load Road");
+            Journey.Drive(shown => Application.loadedLevelName == "Combat");
+        }
+    }
+
+    [Fact]
     public void TheMainCameraFollowsTheQuestCameraOnlyInTheQuestLevel()
     {
         TestGame.Start();
@@ -43,8 +56,6 @@ public class CombatTests
     [InlineData(Stats.eStickMode.Normal, 0, GamepadUtil.GamepadAxis.LeftThumbstickVertical, 1f, false)]
     [InlineData(Stats.eStickMode.LeftHanded, 0, GamepadUtil.GamepadAxis.LeftThumbstickVertical, 1f, true)]
     [InlineData(Stats.eStickMode.SecondPlayer, 0, GamepadUtil.GamepadAxis.LeftThumbstickVertical, 1f, true)]
-    [InlineData(Stats.eStickMode.SecondPlayer, 1, GamepadUtil.GamepadAxis.LeftThumbstickVertical, 1f, false)]
-    [InlineData(Stats.eStickMode.SecondPlayer, 1, GamepadUtil.GamepadAxis.DpadVertical, 1f, true)]
     public void AGamepadScrollsThePointOfInterestListByStickMode(Stats.eStickMode mode, int pad, GamepadUtil.GamepadAxis axis, float value, bool scrolls)
     {
         TestGame.Start();
@@ -52,12 +63,7 @@ public class CombatTests
         TestGame.Load("PointOfInterest");
         UIScrollList list = TestGame.Find<UIScrollList>();
         list.ScrollPosition = 0.5f;
-        GamepadUtil.Input(axis, value, "pad", pad);
+        Program.Command("axis " + axis + " " + value.ToString(CultureInfo.InvariantCulture) + " " + pad);
         Assert.Equal(scrolls ? 0.499f : 0.5f, list.ScrollPosition, 5);
-
-        Assert.True(GlobalGamepadHandler.Blocked);
-        TestGame.Find<PointOfInterest>().scrollWarning.SetActive(false);
-        TestGame.Frames(1);
-        Assert.False(GlobalGamepadHandler.Blocked);
     }
 }

@@ -1,4 +1,5 @@
 using PreviewLabs;
+using UnityEngine;
 using Xunit;
 
 public class PurchaseTests
@@ -29,5 +30,16 @@ public class PurchaseTests
 
         TestGame.Start(folder);
         Assert.True(Stats.bOwnsFinalCut);
+    }
+
+    [Fact]
+    public void TheStartRefusesTheStoresAnswersAndTheQuestWhileTheExpansionIsUnowned()
+    {
+        TestGame.Start();
+        string printed = TestGame.Printed(() => Program.Command("send GameManager ProductPurchased IAP_Endless"));
+        Assert.Contains("! ProductPurchased: only the store sends its answers", printed);
+        Program.Command("load Fuck");
+        TestGame.Frames(30);
+        Assert.Equal("Title", Application.loadedLevelName);
     }
 }

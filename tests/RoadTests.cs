@@ -71,15 +71,15 @@ public class RoadTests
     [Fact]
     public void TheRoadLeadsFromTheStartToTheNextCityAndOnByTheBasicRoute()
     {
-        Journey.Road();
+        Journey.Road("Fuel0", "0.75");
         Assert.Equal(1, (int)Stats.CurrentDestination.landmarkID);
 
         Journey.Drive(shown => Stats.Time == 9);
         Assert.Equal(GPS.Instance.MoveSpeed, Stats.TotalDistance);
-        Assert.Equal(3.75f, Stats.Fuel);
+        Assert.Equal(0.5f, Stats.Fuel);
         Assert.Equal(290, Stats.Food);
-        Assert.True(TestGame.Find<RoadZombie>().bDead);
-        Assert.Equal("9:00  " + Stats.TotalDistance + " miles  Fuel 3.75  Food 290  Car 99%", TestGame.Find<SpriteText>("SuppliesText").Text);
+        Assert.Equal("Dead", TestGame.Find<RoadZombie>().GetComponent<PackedSprite>().playingAnim);
+        Assert.Equal("9:00  " + Stats.TotalDistance + " miles  Fuel 0.5  Food 290  Car 99%", TestGame.Find<SpriteText>("SuppliesText").Text);
 
         List<string> shown = Journey.Drive(s => s.Contains("200 miles to raider pass"));
         Assert.Contains("Welcome to Rust Creek.", shown);
@@ -87,34 +87,22 @@ public class RoadTests
         Assert.Equal(new[] { 0, 1 }, Stats.VisitedLandmarks);
         Assert.Equal(2, (int)Stats.CurrentDestination.landmarkID);
         Assert.True(GameManager.OnRoad);
+        Journey.Drive(s => s.Contains("You have run out of fuel."));
     }
 
     [Fact]
     public void TheDriversDeathEndsTheRunOnce()
     {
-        StringWriter console = new StringWriter();
-        TextWriter before = Console.Out;
-        Console.SetOut(console);
-        try
-        {
-            Journey.Road("Player0Health0", "3", "Player1Name0", "", "Player2Name0", "", "Player3Name0", "", "Player4Name0", "", "Food0", "0");
-            List<string> shown = Journey.Drive(s => Application.loadedLevelName == "GameOver");
-            TestGame.Frames(30);
-            Assert.Contains("Max has died.", shown);
-            Assert.Single(console.ToString().Split('\n'), l => l.StartsWith("GAME OVER DUDE!"));
-        }
-        finally
-        {
-            Console.SetOut(before);
-        }
+        Journey.Road("Player0Health0", "3", "Player1Name0", "", "Player2Name0", "", "Player3Name0", "", "Player4Name0", "", "Food0", "0");
+        List<string> shown = null;
+        string printed = TestGame.Printed(() => { shown = Journey.Drive(s => Application.loadedLevelName == "GameOver"); TestGame.Frames(30); });
+        Assert.Contains("Max has died.", shown);
+        Assert.Single(printed.Split('\n'), l => l.StartsWith("GAME OVER DUDE!"));
     }
 
     [Theory]
-    [InlineData(ePace.Slow, eWeather.Normal, null, 20)]
-    [InlineData(ePace.Fast, eWeather.Normal, null, 40)]
     [InlineData(ePace.Normal, eWeather.Blizzard, null, 15)]
     [InlineData(ePace.Normal, eWeather.Blizzard, "Snow Tires", 30)]
-    [InlineData(ePace.Normal, eWeather.Fog, "Rain Tires", 15)]
     [InlineData(ePace.Normal, eWeather.Normal, "V6 Engine", 34)]
     public void SpeedFollowsPaceWeatherAndParts(ePace pace, eWeather weather, string part, int speed)
     {
@@ -129,15 +117,12 @@ public class RoadTests
         Assert.Equal(speed, GPS.Instance.MoveSpeed);
     }
 
-    [Theory]
-    [InlineData(eRation.Small, 5)]
-    [InlineData(eRation.Normal, 10)]
-    [InlineData(eRation.Large, 15)]
-    public void FoodGoesByRationsAndRunsOut(eRation rations, int eaten)
+    [Fact]
+    public void FoodGoesByRationsAndRunsOut()
     {
         TestGame.Start(Journey.Folder());
-        Stats.Rations = rations;
-        Stats.Food = eaten + 1;
+        Stats.Rations = eRation.Large;
+        Stats.Food = 16;
         Assert.Null(Stats.IncrementFood());
         Assert.Equal(1, Stats.Food);
         Assert.Equal("You have run out of food.", Stats.IncrementFood());

@@ -68,14 +68,23 @@ public static class TestGame
     /// </summary>
     public static string Start(string saveFolder = null)
     {
+        saveFolder = Boot(saveFolder);
+        Frames(60);
+        Assert.Equal("Title", Application.loadedLevelName);
+        return saveFolder;
+    }
+
+    /// <summary>
+    /// Loads the first level on the save folder, as the start does, and runs no frame.
+    /// </summary>
+    public static string Boot(string saveFolder = null)
+    {
         ResetStatics();
         saveFolder = saveFolder ?? NewSaveFolder();
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", saveFolder);
         UnityEngine.Random.InitState(1);
         Levels.Register();
         Engine.LoadLevel("GameInitializer");
-        Frames(60);
-        Assert.Equal("Title", Application.loadedLevelName);
         return saveFolder;
     }
 
@@ -105,6 +114,19 @@ public static class TestGame
             dup2(stdout, 1);
         }
         return File.ReadAllText(file);
+    }
+
+    /// <summary>
+    /// What the game and the start print while the action runs.
+    /// </summary>
+    public static string Printed(Action action)
+    {
+        TextWriter before = Console.Out;
+        StringWriter printed = new StringWriter();
+        Console.SetOut(printed);
+        action();
+        Console.SetOut(before);
+        return printed.ToString();
     }
 
     /// <summary>

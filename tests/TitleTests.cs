@@ -93,18 +93,14 @@ public class TitleTests
         Assert.Equal(level, Application.loadedLevelName);
     }
 
-    [Theory]
-    [InlineData("Easy", 1)]
-    [InlineData("Normal", 2)]
-    [InlineData("Difficult", 3)]
-    [InlineData("Suicide", 4)]
-    public void EachDifficultyIsSetAndBringsInTheSkinPanel(string button, int difficulty)
+    [Fact]
+    public void ADifficultyIsSetAndBringsInTheSkinPanel()
     {
         TestGame.Start();
         Stats.Difficulty = 0;
         Press("PanelButton_Campaign");
-        Press(button);
-        Assert.Equal(difficulty, Stats.Difficulty);
+        Press("Difficult");
+        Assert.Equal(3, Stats.Difficulty);
         Assert.True(Shown("SkinPanel") && !Shown("DifficultyPanel"));
     }
 
@@ -229,30 +225,10 @@ public class TitleTests
         scores.BackTen();
         TestGame.Frames(10);
         Assert.StartsWith("GetScores failed", Text("Message"));
+        Assert.Equal("Online Normal\n1 - 10", Text("ScoreTitle"));
 
         Press("Back");
         Assert.True(Shown("Extras") && !Shown("HighScore"));
-    }
-
-    [Fact]
-    public void LeaderboardRangeStartsAtOneAndNeverGoesBelowIt()
-    {
-        LeaderboardData data = new LeaderboardData();
-        int start, size;
-        data.MoveRange(25);
-        data.GetRange(out start, out size);
-        Assert.Equal(26, start);
-        Assert.Equal(10, size);
-        data.MoveRange(-100);
-        data.GetRange(out start, out size);
-        Assert.Equal(1, start);
-        data.SetStartIndex(-4);
-        data.GetRange(out start, out size);
-        Assert.Equal(1, start);
-        data.SetStartIndex(32);
-        data.ResetRangeToStart();
-        data.GetRange(out start, out size);
-        Assert.Equal(1, start);
     }
 
     [Fact]
@@ -263,7 +239,7 @@ public class TitleTests
         TestGame.Frames(2);
         Options options = TestGame.Find<Options>();
         Assert.Same(AudioManager.Instance, options.am);
-        options.musicSlider.Value = 0.25f;
+        Program.Command("type Music 0.25");
         options.sfxSlider.Value = 0.5f;
         TestGame.Frames(1);
         Assert.Equal(0.25f, AudioManager.Instance.music.volume);

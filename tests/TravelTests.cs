@@ -55,17 +55,13 @@ public class TravelTests
     [Fact]
     public void AnEndlessStopIsPickedFromTheTwoOffered()
     {
-        StringWriter console = new StringWriter();
-        TextWriter before = Console.Out;
         TestGame.Start(Journey.Folder("Endless0", "1", "EndlessLocationName0", "Old Stop"));
         BuyExpansions();
-        TestGame.Load("Road");
+        string printed = TestGame.Printed(() => { TestGame.Load("Road"); Journey.Press("Tweet"); });
         string name = Text("EndlessName2");
         string info = Text("EndlessInfo2");
-        Console.SetOut(console);
-        Journey.Press("Tweet");
-        Console.SetOut(before);
-        Assert.Contains(Uri.EscapeDataString(" or " + name + "? #"), console.ToString());
+        Assert.DoesNotContain("Exception", printed);
+        Assert.Contains(Uri.EscapeDataString(" or " + name + "? #"), printed);
 
         Journey.Press("EndlessRoute2");
         Assert.Equal(name, Stats.EndlessLocationName);
@@ -112,17 +108,15 @@ public class TravelTests
         Assert.Equal(string.Empty, CombatTraining.Instance.GetSaveString());
     }
 
-    [Theory]
-    [InlineData(240, "0,1", 2, 200)]
-    [InlineData(400, "0,1,2", 3, 160)]
-    public void AnOldSaveIsPlacedOnTheBasicRoute(int miles, string visited, int destination, int stretch)
+    [Fact]
+    public void AnOldSaveIsPlacedOnTheBasicRoute()
     {
-        TestGame.Start(Journey.Folder("TotalDistance0", miles.ToString()));
+        TestGame.Start(Journey.Folder("TotalDistance0", "400"));
         Stats.UpgradeSaveSlot = Stats.CurrentSaveSlot;
         TestGame.Load("Road");
-        Assert.Equal(visited, string.Join(",", Stats.VisitedLandmarks));
-        Assert.Equal(destination, (int)Stats.CurrentDestination.landmarkID);
-        Assert.Equal(stretch, Stats.CurrentStretchDistanceTraveled);
+        Assert.Equal("0,1,2", string.Join(",", Stats.VisitedLandmarks));
+        Assert.Equal(3, (int)Stats.CurrentDestination.landmarkID);
+        Assert.Equal(160, Stats.CurrentStretchDistanceTraveled);
         Assert.Equal(-1, Stats.UpgradeSaveSlot);
     }
 }

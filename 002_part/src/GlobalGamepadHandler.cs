@@ -18,11 +18,6 @@ public class GlobalGamepadHandler : MonoBehaviour
         get { return instance; }
     }
 
-    public static bool Blocked
-    {
-        get { return blockingObjects.Count > 0; }
-    }
-
     void Awake()
     {
         instance = this;

@@ -20,11 +20,11 @@ public class LevelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Ends the combat: the game goes back to the level the combat was launched from.
+    /// Ends the combat: won or lost, the game goes back to the level the combat was launched from.
+    /// A death in it is left to GameManager's game-over check.
     /// </summary>
     public static void GameOver(bool won)
     {
-        // Decide: won or lost it returns alike; a death in it is GameManager's game-over check's.
         GameManager.Transition(Stats.CurrentCombatTemplate.LaunchedFrom);
     }
 }

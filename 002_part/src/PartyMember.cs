@@ -25,12 +25,12 @@ public class PartyMember
 	}
 
 	/// <summary>
-	/// Stores (bSaving) or reads this member under the current save slot's keys of its party slot.
+	/// Stores (bSaving) or reads this member under the current save slot's keys of its party slot;
+	/// Stats.SerializeJourney keeps its name.
 	/// </summary>
 	public void Serialize(int PlayerNum, bool bSaving)
 	{
 		string key = "Player" + PlayerNum;
-		Stats.SerializeString(Stats.Slot(key + "Name"), ref playerName, bSaving);
 		Stats.Serialize(Stats.Slot(key + "Health"), ref health, bSaving);
 		Stats.Serialize(Stats.Slot(key + "Radiation"), ref radiation, bSaving);
 		Stats.Serialize(Stats.Slot(key + "Condition"), ref condition, bSaving);

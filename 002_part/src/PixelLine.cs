@@ -14,7 +14,6 @@ public class PixelLine : MonoBehaviour
     public bool bImmediate;
     public ePixelColor pixelColor;
     public float drawTime = 0.5f;
-    public Vector3 from, to;
     // The part of the line drawn so far, 0 to 1.
     public float drawn;
 
@@ -23,8 +22,6 @@ public class PixelLine : MonoBehaviour
     /// </summary>
     public IEnumerator Init(GameObject fromIcon, GameObject toIcon)
     {
-        from = fromIcon.transform.localPosition;
-        to = toIcon.transform.localPosition;
         bDrawing = true;
         drawn = 0f;
         while (drawn < 1f)

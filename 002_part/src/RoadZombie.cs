@@ -5,11 +5,8 @@ using UnityEngine;
 /// </summary>
 public class RoadZombie : MonoBehaviour
 {
-    public bool bDead;
-
     public void KillZombie()
     {
-        bDead = true;
         GetComponent<PackedSprite>().PlayAnim("Dead");
     }
 }

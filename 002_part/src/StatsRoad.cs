@@ -50,7 +50,6 @@ public static partial class Stats
     public static int EndlessBackground;
     public static int EndlessEnvironment;
     public static int EndlessMusic;
-    public static int EndlessScore;
 
     public static string LostPartyMember = string.Empty;
     public static bool Baby;
@@ -93,7 +92,7 @@ public static partial class Stats
             SerializeString(Slot("Player" + i + "Name"), ref name, save);
             if (!save)
             {
-                players[i] = name == string.Empty ? null : new PartyMember();
+                players[i] = name == string.Empty ? null : new PartyMember { playerName = name };
             }
             if (players[i] != null)
             {
@@ -133,7 +132,6 @@ public static partial class Stats
         Serialize(Slot("EndlessGraveDistance"), ref EndlessGraveDistance, save);
         SerializeString(Slot("LostPartyMember"), ref LostPartyMember, save);
         Serialize(Slot("Baby"), ref Baby, save);
-        Serialize(Slot("EndlessScore"), ref EndlessScore, save);
         string techniques = CombatTraining.Instance.GetSaveString();
         SerializeString(Slot("CombatTechs"), ref techniques, save);
         if (!save)
@@ -200,11 +198,10 @@ public static partial class Stats
     }
 
     /// <summary>
-    /// Banks a member's endless score as they die: 1 point for every 10 miles they survived.
+    /// A member's death in endless mode: the screen that scores it is not here, so nothing is kept.
     /// </summary>
     public static void SetEndlessDeath()
     {
-        EndlessScore += TotalDistance / 10;
     }
 
     /// <summary>

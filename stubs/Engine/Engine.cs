@@ -16,23 +16,18 @@ namespace UnityEngine
         static List<Coroutine> coroutines = new List<Coroutine>();
         static List<Object> toDestroy = new List<Object>();
         static Dictionary<string, Action> levels = new Dictionary<string, Action>();
-        static List<string> levelOrder = new List<string>();
         static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static int building;
         static string pendingLevel;
         static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 
-        public static int FrameCount { get; private set; }
+        static int frameCount;
 
         /// <summary>
         /// Registers the code that builds a level's objects, as a scene would hold them.
         /// </summary>
         public static void RegisterLevel(string name, Action build)
         {
-            if (!levels.ContainsKey(name))
-            {
-                levelOrder.Add(name);
-            }
             levels[name] = build;
         }
 
@@ -80,16 +75,7 @@ namespace UnityEngine
             {
                 Sync(root);
             }
-            foreach (GameObject go in SceneObjects().Where(o => o.activeInHierarchy).ToList())
-            {
-                foreach (Component c in go.components.ToArray())
-                {
-                    if (c is MonoBehaviour && !c.destroyed)
-                    {
-                        Invoke(c, "OnLevelWasLoaded", levelOrder.IndexOf(name));
-                    }
-                }
-            }
+            Broadcast("OnLevelWasLoaded", null);
         }
 
         internal static void RequestLevel(string name)
@@ -110,26 +96,31 @@ namespace UnityEngine
         /// </summary>
         public static void ApplicationPause(bool paused)
         {
+            Broadcast("OnApplicationPause", paused);
+        }
+
+        static void Broadcast(string message, object value)
+        {
             foreach (GameObject go in SceneObjects().Where(o => o.activeInHierarchy).ToList())
             {
                 foreach (Component c in go.components.ToArray())
                 {
                     if (c is MonoBehaviour && !c.destroyed)
                     {
-                        Invoke(c, "OnApplicationPause", paused);
+                        Invoke(c, message, value);
                     }
                 }
             }
         }
 
         /// <summary>
-        /// One frame of the given real seconds: Start, FixedUpdate, Update, coroutines, then the
-        /// destroys and the level load asked for during the frame.
+        /// One frame of 1/30 s: Start, FixedUpdate, Update, coroutines, then the destroys and the
+        /// level load asked for during the frame.
         /// </summary>
-        public static void Frame(float seconds = 1f / 30f)
+        public static void Frame()
         {
-            FrameCount++;
-            Time.Advance(seconds);
+            frameCount++;
+            Time.Advance(1f / 30f);
             foreach (Behaviour b in LiveBehaviours())
             {
                 if (!b.started && IsLive(b))
@@ -154,7 +145,7 @@ namespace UnityEngine
                 {
                     co.done = true;
                 }
-                else if (co.waitingOn != null ? co.waitingOn.done : (FrameCount >= co.readyFrame && Time.time >= co.readyTime))
+                else if (co.waitingOn != null ? co.waitingOn.done : (frameCount >= co.readyFrame && Time.time >= co.readyTime))
                 {
                     Step(co);
                 }
@@ -274,7 +265,7 @@ namespace UnityEngine
                     b.awoken = true;
                     Invoke(b, "Awake", null);
                 }
-                bool want = go.activeInHierarchy && b.enabled && !b.destroyed && !go.destroyed;
+                bool want = go.activeInHierarchy && b.enabled;
                 if (want && !b.onEnabled)
                 {
                     b.onEnabled = true;
@@ -353,7 +344,7 @@ namespace UnityEngine
             }
             if (type.IsEnum)
             {
-                return value is string s ? Enum.Parse(type, s) : Enum.ToObject(type, value);
+                return Enum.Parse(type, (string)value);
             }
             return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
@@ -384,7 +375,7 @@ namespace UnityEngine
                 return;
             }
             object current = co.routine.Current;
-            co.readyFrame = FrameCount + 1;
+            co.readyFrame = frameCount + 1;
             co.readyTime = 0;
             if (current is WaitForSeconds wait)
             {
@@ -394,10 +385,6 @@ namespace UnityEngine
             {
                 co.waitingOn = inner;
             }
-            else if (current is IEnumerator nested)
-            {
-                co.waitingOn = StartCoroutine(co.owner, nested);
-            }
         }
 
         internal static void StopCoroutine(Coroutine co)
@@ -406,11 +393,6 @@ namespace UnityEngine
             {
                 co.done = true;
             }
-        }
-
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            coroutines.Where(c => c.owner == owner).ToList().ForEach(c => c.done = true);
         }
 
         internal static void Destroy(Object obj)
@@ -424,22 +406,11 @@ namespace UnityEngine
 
         static void DestroyNow(Object obj)
         {
-            if (ReferenceEquals(obj, null) || obj.destroyed)
+            if (obj.destroyed)
             {
                 return;
             }
-            GameObject go = obj as GameObject;
-            if (go == null)
-            {
-                Component c = (Component)obj;
-                if (c is Behaviour b)
-                {
-                    Finish(b);
-                }
-                c.destroyed = true;
-                c.gameObject.components.Remove(c);
-                return;
-            }
+            GameObject go = (GameObject)obj;
             foreach (GameObject o in Subtree(go).Reverse().ToList())
             {
                 foreach (Behaviour b in o.components.OfType<Behaviour>().ToList())
@@ -467,10 +438,7 @@ namespace UnityEngine
             {
                 Invoke(b, "OnDestroy", null);
             }
-            if (b is MonoBehaviour mb)
-            {
-                StopCoroutines(mb);
-            }
+            coroutines.Where(c => c.owner == b).ToList().ForEach(c => c.done = true);
         }
 
         /// <summary>
@@ -479,7 +447,7 @@ namespace UnityEngine
         /// </summary>
         internal static Object Clone(Object original, Vector3? position)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            GameObject source = (GameObject)original;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             building++;
             GameObject copy;
@@ -500,7 +468,7 @@ namespace UnityEngine
             }
             copy.transform.localPosition = position ?? source.transform.position;
             Sync(copy);
-            return original is GameObject ? copy : map[original];
+            return copy;
         }
 
         static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
@@ -513,7 +481,6 @@ namespace UnityEngine
                 copy.transform.parent = parent;
             }
             copy.transform.localPosition = source.transform.localPosition;
-            copy.transform.localScale = source.transform.localScale;
             if (!source.activeSelf)
             {
                 copy.SetActive(false);

@@ -53,11 +53,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
-        }
-
         public static Object Instantiate(Object original)
         {
             return Engine.Clone(original, null);
@@ -89,10 +84,6 @@ namespace UnityEngine
         internal bool persistent;
         internal bool isAsset;
         bool _activeSelf = true;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -126,12 +117,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component
         {
-            return (T)AddComponent(typeof(T));
-        }
-
-        public Component AddComponent(Type type)
-        {
-            Component c = (Component)Activator.CreateInstance(type);
+            T c = (T)Activator.CreateInstance(typeof(T));
             c.gameObject = this;
             components.Add(c);
             Engine.Sync(this);
@@ -145,33 +131,6 @@ namespace UnityEngine
                 if (!c.destroyed && c is T t)
                 {
                     return t;
-                }
-            }
-            return null;
-        }
-
-        public T[] GetComponents<T>() where T : class
-        {
-            return components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        }
-
-        public T GetComponentInChildren<T>() where T : class
-        {
-            if (!activeInHierarchy)
-            {
-                return null;
-            }
-            T found = GetComponent<T>();
-            if (found != null)
-            {
-                return found;
-            }
-            foreach (Transform child in transform.children)
-            {
-                found = child.gameObject.GetComponentInChildren<T>();
-                if (found != null)
-                {
-                    return found;
                 }
             }
             return null;
@@ -230,7 +189,24 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() where T : class
         {
-            return gameObject.GetComponentInChildren<T>();
+            if (!gameObject.activeInHierarchy)
+            {
+                return null;
+            }
+            T found = GetComponent<T>();
+            if (found != null)
+            {
+                return found;
+            }
+            foreach (Transform child in transform.children)
+            {
+                found = child.GetComponentInChildren<T>();
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
 
         public void SendMessage(string methodName, object value)
@@ -268,17 +244,11 @@ namespace UnityEngine
         {
             Engine.StopCoroutine(routine);
         }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this);
-        }
     }
 
     public enum Space
     {
-        World,
-        Self
+        World
     }
 
     public class Transform : Component, IEnumerable
@@ -287,7 +257,6 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition;
-        public Vector3 localScale = Vector3.one;
 
         public Transform parent
         {
@@ -317,21 +286,10 @@ namespace UnityEngine
             set { localPosition = _parent == null ? value : value - _parent.position; }
         }
 
-        public Vector3 lossyScale
-        {
-            get
-            {
-                Vector3 p = _parent == null ? Vector3.one : _parent.lossyScale;
-                return new Vector3(p.x * localScale.x, p.y * localScale.y, p.z * localScale.z);
-            }
-        }
-
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
+        /// <summary>
+        /// Nothing scales an object here.
+        /// </summary>
+        public Vector3 lossyScale { get { return Vector3.one; } }
 
         public void Translate(Vector3 translation, Space relativeTo)
         {
@@ -349,11 +307,7 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -363,7 +317,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;

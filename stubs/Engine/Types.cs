@@ -40,27 +40,13 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return a * d; }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-        public static bool operator ==(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
-        public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-
-        public override bool Equals(object o) { return o is Vector3 v && v == this; }
-        public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode(); }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
-        }
     }
 
     public struct Quaternion
     {
-        public float x, y, z, w;
-
-        public static Quaternion identity { get { return new Quaternion { w = 1 }; } }
+        public static Quaternion identity { get { return new Quaternion(); } }
     }
 
     public struct Color
@@ -87,14 +73,8 @@ namespace UnityEngine
 
     public struct Rect
     {
-        public float x, y, width, height;
-
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
         }
     }
 
@@ -106,7 +86,6 @@ namespace UnityEngine
         public static float Max(float a, float b) { return Math.Max(a, b); }
         public static int Clamp(int v, int min, int max) { return Math.Min(Math.Max(v, min), max); }
         public static float Clamp(float v, float min, float max) { return Math.Min(Math.Max(v, min), max); }
-        public static int Abs(int v) { return Math.Abs(v); }
         public static float Abs(float v) { return Math.Abs(v); }
     }
 
@@ -127,11 +106,6 @@ namespace UnityEngine
             return max <= min ? min : random.Next(min, max);
         }
 
-        public static float Range(float min, float max)
-        {
-            return min + (float)random.NextDouble() * (max - min);
-        }
-
         public static float value { get { return (float)random.NextDouble(); } }
 
         public static Vector3 insideUnitSphere
@@ -141,7 +115,7 @@ namespace UnityEngine
                 Vector3 v;
                 do
                 {
-                    v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
+                    v = new Vector3(value * 2 - 1, value * 2 - 1, value * 2 - 1);
                 }
                 while (v.x * v.x + v.y * v.y + v.z * v.z > 1);
                 return v;
@@ -154,7 +128,7 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
+        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeScale = 1f;
 
         internal static void Advance(float seconds)
@@ -162,7 +136,6 @@ namespace UnityEngine
             deltaTime = seconds * timeScale;
             time += deltaTime;
             unscaledTime += seconds;
-            realtimeSinceStartup += seconds;
         }
     }
 
@@ -201,9 +174,9 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        None, A, B, E, G, H, I, J, K, M, O, P, Q, T, U, X, Y,
         Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        Period, Comma, Space, Return, Escape, LeftShift, RightShift, LeftAlt, RightAlt
+        Period, Comma, RightShift, LeftAlt
     }
 
     public static class Input
@@ -320,44 +293,30 @@ namespace UnityEngine
 
     public static class LayerMask
     {
-        static readonly List<string> layers = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
-
         /// <summary>
-        /// A layer name not set up yet takes the next free layer, as the project's settings would
-        /// hold it.
+        /// The game asks only for its quest's layer: the first user layer.
         /// </summary>
         public static int NameToLayer(string name)
         {
-            if (!layers.Contains(name))
-            {
-                layers.Add(name);
-            }
-            return layers.IndexOf(name);
+            return 8;
         }
     }
 
     public static class GUIUtility
     {
-        public static Vector2 scale = new Vector2(1, 1);
-        public static Vector2 pivot;
-
         public static void ScaleAroundPivot(Vector2 scale, Vector2 pivotPoint)
         {
-            GUIUtility.scale = scale;
-            pivot = pivotPoint;
         }
     }
 
     public static class GUILayout
     {
-        public static int depth;
-
-        public static void BeginArea(Rect area) { depth++; }
-        public static void EndArea() { depth--; }
-        public static void BeginHorizontal() { depth++; }
-        public static void EndHorizontal() { depth--; }
-        public static void BeginVertical() { depth++; }
-        public static void EndVertical() { depth--; }
+        public static void BeginArea(Rect area) { }
+        public static void EndArea() { }
+        public static void BeginHorizontal() { }
+        public static void EndHorizontal() { }
+        public static void BeginVertical() { }
+        public static void EndVertical() { }
         public static void FlexibleSpace() { }
     }
 
@@ -370,16 +329,12 @@ namespace UnityEngine
         public float volume = 1f;
         public AudioClip clip;
         public int timeSamples;
-        public bool isPlaying;
-
         public void Play()
         {
-            isPlaying = clip != null;
         }
 
         public void Stop()
         {
-            isPlaying = false;
             timeSamples = 0;
         }
 

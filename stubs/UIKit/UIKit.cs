@@ -16,29 +16,18 @@ public class SpriteText : MonoBehaviour
 
 public class UIButton : MonoBehaviour
 {
-    string text = string.Empty;
     public bool controlIsEnabled = true;
     public SpriteText spriteText;
     public MonoBehaviour scriptWithMethodToInvoke;
     public string methodToInvoke = string.Empty;
 
     /// <summary>
-    /// The label, kept on the button's SpriteText where it has one.
+    /// The label, kept on the button's SpriteText.
     /// </summary>
     public string Text
     {
-        get { return spriteText != null ? spriteText.Text : text; }
-        set
-        {
-            if (spriteText != null)
-            {
-                spriteText.Text = value;
-            }
-            else
-            {
-                text = value;
-            }
-        }
+        get { return spriteText.Text; }
+        set { spriteText.Text = value; }
     }
 
     /// <summary>
@@ -46,7 +35,7 @@ public class UIButton : MonoBehaviour
     /// </summary>
     public void Press()
     {
-        if (controlIsEnabled && scriptWithMethodToInvoke != null && methodToInvoke != string.Empty)
+        if (controlIsEnabled && scriptWithMethodToInvoke != null)
         {
             Engine.Invoke(scriptWithMethodToInvoke, methodToInvoke, null);
         }
