@@ -19,7 +19,7 @@ public class DebugTests
         {
             TestGame.Find<UITextField>(field).Text = text;
         }
-        GameObject.Find("OTDebug").SendMessage(method);
+        GameObject.Find("OTDebug").SendMessage(method, null);
         TestGame.Frames(1);
     }
 

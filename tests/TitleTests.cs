@@ -327,7 +327,7 @@ public class TitleTests
         Stats.MouseOnly = mouseOnly;
         Stats.Endless = endless;
         Press("PanelButton_Help");
-        TestGame.Find<HelpPanel>().SendMessage(topic, null);
+        TestGame.Find<HelpPanel>().gameObject.SendMessage(topic, null);
         Assert.Contains(expected, Text("InfoText"));
     }
 

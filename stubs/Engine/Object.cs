@@ -144,11 +144,6 @@ namespace UnityEngine
             return Engine.SceneObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
         }
 
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null);
-        }
-
         /// <summary>
         /// Calls the method of that name on every script of this object; a string argument is
         /// converted to the method's parameter type, as the host's callbacks send only text.
@@ -207,11 +202,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            gameObject.SendMessage(methodName, value);
         }
     }
 

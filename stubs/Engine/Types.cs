@@ -293,12 +293,12 @@ namespace UnityEngine
 
     public static class LayerMask
     {
-        /// <summary>
-        /// The game asks only for its quest's layer: the first user layer.
-        /// </summary>
+        // The project's layers: the engine's own, then the quest's in the first user layer.
+        static readonly string[] layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Fuck" };
+
         public static int NameToLayer(string name)
         {
-            return 8;
+            return Array.IndexOf(layers, name);
         }
     }
 
