@@ -5,7 +5,10 @@ using Names = AchievementManager.EAchievementNames;
 
 public class AchievementTests
 {
-    const string MarathonId = "com.examplestudio.OrganTrail.Marathon";
+    static string MarathonId
+    {
+        get { return (string)CoreStuff.Instance.GetAchievement(Names.ACH_Marathon).platformData; }
+    }
 
     static void Increment(int times)
     {
