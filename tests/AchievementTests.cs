@@ -39,6 +39,7 @@ public class AchievementTests
         Assert.Contains("GooglePlayAuthenticate()", asked);
         Assert.DoesNotContain("GooglePlayUnlockAchievement", asked);
         Assert.DoesNotContain("GooglePlayUnlockAchievement", TestGame.NativeOutput(() => GameManagerObject().CallbackGooglePlayAuthenticated("false")));
+        Assert.Contains("GooglePlayAuthenticate()", TestGame.NativeOutput(() => AndroidPlatform.Instance().UnlockAchievementInternal(MarathonId)));
         Assert.Contains("GooglePlayUnlockAchievement(" + MarathonId + ")", TestGame.NativeOutput(() => GameManagerObject().CallbackGooglePlayAuthenticated("true")));
 
         AndroidPlatform.Instance().GooglePlayAuthenticated(false);
@@ -56,7 +57,7 @@ public class AchievementTests
 
     [Theory]
     [InlineData("1;x;", 26, "An achievement in your save file was corrupted.  These may recover automatically.", 1)]
-    [InlineData("1;2;", 0, "Your achievements in your save file were corrupted.  These may recover automatically.", 0)]
+    [InlineData("1;2;", 0, "Your achievements in your save file were corrupted.  These may recover automatically.", 1)]
     public void ADamagedOrShortProgressStringIsRepaired(string start, int zeros, string error, int graveRobber)
     {
         string folder = TestGame.Start();

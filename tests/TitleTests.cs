@@ -263,7 +263,8 @@ public class TitleTests
         Press("PanelButton_Options");
         Options options = TestGame.Find<Options>();
         options.Visuals();
-        Assert.Equal("800 x 600", Text("Resolution"));
+        Assert.Equal("1024 x 768", Text("Resolution"));
+        options.SmallerRes();
         options.SmallerRes();
         Assert.Equal("1920 x 1080", Text("Resolution"));
         options.LargerRes();
@@ -367,10 +368,26 @@ public class TitleTests
         GrowShrinkSprite grow = TestGame.Find<GrowShrinkSprite>();
         PackedSprite sprite = grow.GetComponent<PackedSprite>();
         Vector3 start = grow.transform.position;
+        // A shrink after a finished one, and a grow or shrink broken off halfway, go on from where
+        // the sprite is.
+        grow.Shrink(1f);
+        TestGame.Frames(40);
         grow.Shrink(1f);
         TestGame.Frames(40);
         Assert.Equal(0f, sprite.truncateBottom);
         Assert.Equal(start.y - 1f, grow.transform.position.y, 3);
+        grow.Grow(1f);
+        TestGame.Frames(15);
+        grow.Shrink(1f);
+        TestGame.Frames(40);
+        Assert.Equal(0f, sprite.truncateBottom);
+        Assert.Equal(start.y - 1f, grow.transform.position.y, 3);
+        grow.Grow(1f);
+        TestGame.Frames(40);
+        Assert.Equal(1f, sprite.truncateBottom);
+        Assert.Equal(start.y, grow.transform.position.y, 3);
+        grow.Shrink(1f);
+        TestGame.Frames(15);
         grow.Grow(1f);
         TestGame.Frames(40);
         Assert.Equal(1f, sprite.truncateBottom);

@@ -72,7 +72,8 @@ public class TravelTests
 
     [Theory]
     [InlineData("100", true, 80, eHordeApproach.Merc)]
-    [InlineData("40", false, 40, eHordeApproach.Drive)]
+    [InlineData("40", true, 32, eHordeApproach.Merc)]
+    [InlineData("10", false, 10, eHordeApproach.Drive)]
     public void TheMercenariesTakeTheirFeeAtAFording(string money, bool agree, int left, eHordeApproach approach)
     {
         // The party has reached Miller's Ford; leaving it means crossing.

@@ -94,8 +94,8 @@ public class AchievementSystem {
 		for(int i = 0; i < (int)AchievementManager.EAchievementNames.ACH_Max; ++i)
 		{
 			AchievementManager.EAchievementNames achievement = (AchievementManager.EAchievementNames)i;
-			// A missing entry resets every achievement to zero, writes a full string back and then
-			// stops.
+			// A missing entry sets it and every later achievement to zero, writes a full string back
+			// and then stops.
 			if(i < splitStrings.Length - 1)
 			{
 				int progress = 0;
@@ -120,7 +120,7 @@ public class AchievementSystem {
             }
             else
             {
-                for (int innerNdx = 0; innerNdx < (int)AchievementManager.EAchievementNames.ACH_Max; ++innerNdx)
+                for (int innerNdx = i; innerNdx < (int)AchievementManager.EAchievementNames.ACH_Max; ++innerNdx)
                 {
                     AchievementManager.EAchievementNames currentAchievement = (AchievementManager.EAchievementNames)innerNdx;
                     achievementProgress[currentAchievement] = 0;

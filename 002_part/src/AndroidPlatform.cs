@@ -381,10 +381,8 @@ public class AndroidPlatform : MonoBehaviour,IPlatform
         }
         else
         {
-            // Until a first successful sign-in, the stored flag is set to 1 whatever the bridge
-            // reports. The value returned below is worked out before this write, so a first call
-            // with nothing stored and no cancel returns false, and the next call returns true.
-            PreviewLabs.SaveSystem.SetInt("GooglePlayCancelled", 1);
+            // Until a first successful sign-in, the stored flag follows the bridge's report.
+            PreviewLabs.SaveSystem.SetInt("GooglePlayCancelled", bCancelled ? 1 : 0);
         }
         SaveSystem.Flush();
         // The result combines the bridge and the stored flag as they were read at the top, before

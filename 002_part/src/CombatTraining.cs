@@ -81,7 +81,7 @@ public class CombatTraining : MonoBehaviour
 	
 	/// <summary>
 	/// Only switches techniques on and never clears any. Text after the last comma is ignored, and
-	/// an unknown name returns null and throws on the next line.
+	/// an unknown name is skipped.
 	/// </summary>
 	public void ParseCombatTechs( string combatTechniques )
 	{
@@ -90,7 +90,10 @@ public class CombatTraining : MonoBehaviour
 		{
 			int commaPosition = combatTechniques.IndexOf( "," );
 			CombatTech combatTech = FindCombatTech( combatTechniques.Substring( 0, commaPosition ) );
-			combatTech.bOn = true;
+			if( combatTech != null )
+			{
+				combatTech.bOn = true;
+			}
 			combatTechniques = combatTechniques.Substring( commaPosition + 1, combatTechniques.Length - commaPosition - 1 );
 		}
 	}

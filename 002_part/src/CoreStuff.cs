@@ -515,9 +515,7 @@ public class CoreStuff : MonoBehaviour {
         try {
             achievementSystem.UpdateAchievementWithNetDataPercent( PlatformDecoratedAchievementID, PercentCompleted );
         } catch( Exception exception ) {
-            // The ID is cast to string only for the log message, so an ID that is not a string
-            // throws here inside the catch.
-            Debug.LogError( "Threw an exception trying to sync achievement progress " + (string)PlatformDecoratedAchievementID + ":\n" + ( exception == null ? "Null exception!" : exception.ToString() ) );
+            Debug.LogError( "Threw an exception trying to sync achievement progress " + PlatformDecoratedAchievementID + ":\n" + ( exception == null ? "Null exception!" : exception.ToString() ) );
         }
     }
 

@@ -414,6 +414,7 @@ public class GPS : MonoBehaviour {
                     if (Stats.CarHealth == 0 || Stats.BrokenCarParts()) 
                     {
                         moveState = eMoveState.Delay;
+                        break;
                     }
 
                     // check if we're at the end of the current journey

@@ -132,8 +132,7 @@ public class GrowShrinkSprite : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Starting a grow while a shrink is running leaves both flags set, and Update lets the grow
-	/// win.
+	/// A grow or shrink started while another runs goes on from the fraction already shown.
 	/// </summary>
 	public void Grow(float time)
 	{
@@ -150,10 +149,12 @@ public class GrowShrinkSprite : MonoBehaviour
 	{
 		// Until the delay ends, the sprite keeps its earlier truncation and position.
 		yield return new WaitForSeconds(delay);
+		bool bRunning = bGrowing || bShrinking;
 		bGrowing = true;
+		bShrinking = false;
 		time = inTime;
-		truncatePerc = 0;
-		lastPerc = 0;
+		truncatePerc = bRunning ? lastPerc : 0;
+		lastPerc = truncatePerc;
 		switch(direction)
 		{
 		case eDirection.up:
@@ -172,9 +173,10 @@ public class GrowShrinkSprite : MonoBehaviour
 			break;
 		}
 		
-		// After a shrink the sprite already sits one full size back; otherwise it is pushed back
-		// here so the grow ends at its original position.
-		if(bWasShrunk)
+		// After a shrink the sprite already sits one full size back, and while one runs it sits back
+		// by the hidden fraction; otherwise it is pushed back here so the grow ends at its original
+		// position.
+		if(bWasShrunk || bRunning)
 		{
 			bWasShrunk = false;
 		}
@@ -198,7 +200,7 @@ public class GrowShrinkSprite : MonoBehaviour
 
 		}
 		// Set last so that the delay and setup time are not counted toward the animation.
-		startTime = GameManager.GameTime;
+		startTime = GameManager.GameTime - lastPerc * time;
 	}
 	
 	public void Shrink(float time)
@@ -215,12 +217,18 @@ public class GrowShrinkSprite : MonoBehaviour
 	public IEnumerator StartShrink(float inTime, float delay)
 	{
 		yield return new WaitForSeconds(delay);
+		// A finished shrink has already hidden and moved the sprite.
+		if(bWasShrunk)
+		{
+			yield break;
+		}
+		bool bRunning = bGrowing || bShrinking;
 		bShrinking = true;
+		bGrowing = false;
 		time = inTime;
-		// Starts fully visible with no offset, so repeated shrinks without a grow in between move
-		// nothing more.
-		truncatePerc = 1;
-		lastPerc = 1;
+		// Starts fully visible with no offset, unless a grow or shrink runs.
+		truncatePerc = bRunning ? lastPerc : 1;
+		lastPerc = truncatePerc;
 		switch(direction)
 		{
 		case eDirection.up:
@@ -237,6 +245,6 @@ public class GrowShrinkSprite : MonoBehaviour
 			break;
 		}
 
-		startTime = GameManager.GameTime;
+		startTime = GameManager.GameTime - (1 - lastPerc) * time;
 	}
 }

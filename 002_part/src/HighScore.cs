@@ -530,10 +530,10 @@ public class HighScore : MonoBehaviour
         int currStart, rangeSize;
         leaderboardData.GetRange(out currStart, out rangeSize);
 
-        // Moves 10 while more scores lie beyond the next step. Otherwise it uses the total rounded
-        // down to whole pages, then caps at 10. For example, with a total of 95 and a page size of
-        // 10, that gives 90, capped to 10.
-        int moveAmount = totalLeaderboardCount > currStart + 10 ? 10 : totalLeaderboardCount / rangeSize * rangeSize;
+        // Moves 10 while more scores lie beyond the next step. Otherwise it moves the scores left
+        // rounded down to whole pages. For example, with a total of 95 and a start of 91, that
+        // gives 4/10*10 = 0, so the last page stays.
+        int moveAmount = totalLeaderboardCount > currStart + 10 ? 10 : (totalLeaderboardCount - currStart) / rangeSize * rangeSize;
         int clamped = Mathf.Min(10, moveAmount);
         Debug.Log("move : " + clamped);
 
@@ -549,8 +549,8 @@ public class HighScore : MonoBehaviour
         leaderboardData.GetRange(out currStart, out rangeSize);
 
         // Same rule as ForwardTen with a step of 100. For example, with a total of 250 and a start
-        // of 201, it moves 250/10*10 = 250, capped to 100.
-        int moveAmount = totalLeaderboardCount > currStart + 100 ? 100 : totalLeaderboardCount / rangeSize * rangeSize;
+        // of 201, it moves 49/10*10 = 40.
+        int moveAmount = totalLeaderboardCount > currStart + 100 ? 100 : (totalLeaderboardCount - currStart) / rangeSize * rangeSize;
         int clamped = Mathf.Min(100, moveAmount);
         Debug.Log("move: " + clamped);
         leaderboardData.MoveRange(clamped);

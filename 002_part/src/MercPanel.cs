@@ -17,7 +17,7 @@ public class MercPanel : MonoBehaviour
 	void Start ()
 	{
 		// Checked only once on start, so the button stays disabled even if money changes later.
-		if (Stats.Money < 50)
+		if (Stats.Money < 20)
 		{
 			agreeButton.controlIsEnabled = false;
 			agreeButton.GetComponentInChildren<SpriteText>().SetColor(new Color(0.5686275f, 0.5686275f, 0.5686275f));

@@ -36,6 +36,7 @@ public class Options : MonoBehaviour
     private int ResolutionIndexInUse;
     private int FirstResolutionIndex;
     private bool StartFullscreen;
+    private Coroutine countdown;
     public bool bChangedResolutionOptions;
 
     public GameObject ThreeDeeButton;
@@ -233,7 +234,8 @@ public class Options : MonoBehaviour
                 }
             }
 
-            resText.Text = Screen.resolutions[0].ToString();
+            NewResolutionIndex = ResolutionIndexInUse;
+            resText.Text = Screen.resolutions[NewResolutionIndex].ToString();
         }
 
         // The 3D button only shows when a VR device is connected.
@@ -284,7 +286,11 @@ public class Options : MonoBehaviour
         Screen.SetResolution(Screen.resolutions[NewResolutionIndex].width, Screen.resolutions[NewResolutionIndex].height, Screen.fullScreen);
         Screen.fullScreen = bFullscreen;
         keepPopup.SetActive(true);
-        StartCoroutine(CountdownRes());
+        if (countdown != null)
+        {
+            StopCoroutine(countdown);
+        }
+        countdown = StartCoroutine(CountdownRes());
     }
 
     public IEnumerator CountdownRes()
@@ -298,8 +304,8 @@ public class Options : MonoBehaviour
             yield return new WaitForSeconds(1);
             count++;
         }
-        // Only a timeout reaches 21, so a closed popup causes no revert.
-        if (count >= 21)
+        // Only a timeout with the popup still up reverts.
+        if (count >= 21 && keepPopup.activeInHierarchy)
         {
             RevertRes();
         }

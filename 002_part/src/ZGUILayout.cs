@@ -17,7 +17,7 @@ public class ZGUILayout
 		// Example: a 1920 wide screen at scale 2 with buffer 10 gives w = 960 - 20 = 940.
 		float w = Screen.width/scale - buffer * 2;
 		float h = Screen.height/scale - buffer * 2;
-		GUILayout.BeginArea(new Rect((Screen.width - w) / 2, (Screen.height - h) / 2, w, h));
+		GUILayout.BeginArea(new Rect((Screen.width/scale - w) / 2, (Screen.height/scale - h) / 2, w, h));
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
 		GUILayout.BeginVertical();
