@@ -13,30 +13,17 @@ public static class GamepadUtil
 
     public delegate void AxisDelegate(GamepadAxis axis, float axisValue, string gamepadTypeID, int gamepadIndex);
 
-    private static ButtonDelegate buttonDelegates;
+    // Only axes reach the listeners here: the host feeds no buttons, and no listener acts on one.
     private static AxisDelegate axisDelegates;
 
     public static void registerDelegateForAllGamepadButtonAndAxisInput(ButtonDelegate buttonDelegate, AxisDelegate axisDelegate)
     {
-        buttonDelegates += buttonDelegate;
         axisDelegates += axisDelegate;
     }
 
     public static void unregisterDelegateForAllGamepadButtonAndAxisInput(ButtonDelegate buttonDelegate, AxisDelegate axisDelegate)
     {
-        buttonDelegates -= buttonDelegate;
         axisDelegates -= axisDelegate;
-    }
-
-    /// <summary>
-    /// A gamepad's button, from the host: goes to every registered listener.
-    /// </summary>
-    public static void Input(GamepadButton button, GamepadButtonEventType eventType, string gamepadTypeID, int gamepadIndex)
-    {
-        if (buttonDelegates != null)
-        {
-            buttonDelegates(button, eventType, gamepadTypeID, gamepadIndex);
-        }
     }
 
     /// <summary>
